@@ -18,7 +18,7 @@ public class Button : MenuMonoBehaviour
 	}
 
 
-	public override void OnClick()
+	public virtual void OnClick()
 	{
 		if(soundEffectName != null) {
 			SoundEffector.Play(soundEffectName);

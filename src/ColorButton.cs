@@ -11,12 +11,12 @@ public class ColorButton : Button {
 	/// <summary>
 	/// The base colour is captured once here.
 	/// </summary>
-	public override void Awake() {
+	public virtual void Awake() {
 		widget = gameObject.GetComponent<UIWidget>();
 		AdjustWidgetColor();
 	}
 	// タッチ処理
-	public override void OnPress(bool isPressed) {
+	public virtual void OnPress(bool isPressed) {
 		if (colorChangeEnabled) {
 			if (isPressed) {
 				// Pressing brightens over 0.1s and releasing restores over 0.2s. Alpha keeps its
@@ -27,11 +27,11 @@ public class ColorButton : Button {
 			}
 		}
 	}
-	public override Color normal_color() {
+	public virtual Color normal_color() {
 		return widget_color;
 	}
 	
-	public override Color active_color() {
+	public virtual Color active_color() {
 		return MenuMonoBehaviour.Brightness(normal_color(),activeBrightness);
 	}
 	

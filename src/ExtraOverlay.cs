@@ -175,7 +175,7 @@ public class ExtraOverlay : OverlayBase {
 	}
 
 	public void web_click_handler() {
-		Application.OpenURL(ServerConnection.url_root + "htmlui/login?login=" + SaveData.login);
+		Application.OpenURL(ServerConnection.url_root + "htmlui/login?login=" + SaveData.userLogin);
 	}
 
 	public void lobby_click_handler() {

@@ -55,3 +55,32 @@ public partial class GridLayer<C,D> : MenuMonoBehaviour {
 		return new Vector3(cell_offset + cell_gap*index,0,0);
 	}
 }
+
+// The missing half: cells are GameObjects made from cellPrefab, each with a C : GridCell<D> on it.
+public partial class GridLayer<C,D> {
+	public C cell_at(int index) {
+		return (C)(object)((GameObject)cells[index]).GetComponent(typeof(C));
+	}
+
+	public C cell_of(D data) {
+		foreach (GameObject go in cells) {
+			if (object.Equals(as_component(go).data, data)) return (C)(object)go.GetComponent(typeof(C));
+		}
+		return default(C);
+	}
+
+	public C add_cell(D data) {
+		GameObject go = Instantiate(cellPrefab) as GameObject;
+		go.transform.parent = cell_layer.transform;
+		go.transform.localPosition = cell_position_of(numCells);
+		go.transform.localScale = Vector3.one;
+		GridCell<D> gridCell = as_component(go);
+		gridCell.data = data;
+		gridCell.index = (uint)numCells;
+		C cell = (C)(object)go.GetComponent(typeof(C));
+		setup_cell(cell, data);
+		gridCell.Initialize();
+		cells.Add(go);
+		return cell;
+	}
+}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Boo.Lang;
 
 [System.Serializable]
 public class Header : MenuMonoBehaviour {
@@ -269,7 +270,7 @@ public class Header : MenuMonoBehaviour {
 	}
 
 	public void update_monster_sprite(Monster m) {
-		monster_texture.mainTexture = m == null ? null: LoadCharacterTexture(m.name);
+		monster_texture.mainTexture = m == null ? null: LoadCharacterTexture(m.name) as Texture;
 	}
 	
 	internal void RecoverUnlessHealing() {

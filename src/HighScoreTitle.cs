@@ -25,5 +25,17 @@ public class HighScoreTitle : MenuMonoBehaviour {
 	}
 	
 	public void load_rank() {
+		needsReload = false;
+		if (!Social.localUser.authenticated) {
+			rank = 0;
+			return;
+		}
+		// The local user's place on the current monster's leaderboard; 0 when not listed.
+		Social.LoadScores(Player.monster.leaderBoardId, scores => {
+			rank = 0;
+			foreach (var s in scores) {
+				if (s.userID == Social.localUser.id) rank = s.rank;
+			}
+		});
 	}
 }

@@ -10,14 +10,14 @@ public class Hint : MenuMonoBehaviour, HintProvider {
 		hint = "Hint";
 	}
 	
-	public override string MakeHint() {
+	public virtual string MakeHint() {
 		return I18NModule._(hint);
 	}
 	
 	/// <summary>
 	/// Pressing waits before showing the hint; releasing cancels or dismisses it.
 	/// </summary>
-	public override void OnPress(bool active) {
+	public virtual void OnPress(bool active) {
 		if (active) {
 			reserve_presenting();
 		} else {

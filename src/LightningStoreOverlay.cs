@@ -61,7 +61,7 @@ public class LightningStoreOverlay : OverlayBase {
 
 		int i = 0;
 		foreach (IAPProduct product in products) {
-			Util.UtilModule.Log("Product[" + i + "]: " + product);
+			Utils.puts("Product[" + i + "]: " + product);
 			i++;
 		}
 

@@ -31,7 +31,7 @@ public class PuzzleUnitDetailOverlay : PuzzleUnitOverlay
 	{
 		base.Awake ();
 		share = this.GetChild ("Share");
-		share.AsButton ().clickHandler = share_click_handler;
+		AsButton (share).clickHandler = share_click_handler;
 	}
 	
 	public override void Prepare ()
@@ -47,7 +47,7 @@ public class PuzzleUnitDetailOverlay : PuzzleUnitOverlay
 	public override string comment {
 		// Attack is shown as a percentage with one decimal: atk 1.2345 becomes 1234 / 10 = 123.4.
 		// The checked cast throws on overflow.
-		get { return unit != null ? I18NModule.@_ ("%0\n\nStatus:\nLevel %1\nAttack %2%\nEXP %3/%4", base.comment, unit.Level.ToString (), (checked ((int)(unit.atk * 1000)) / 10.0f).ToString (), unit.exp.ToString (), unit.maxExp.ToString ()) : base.comment; }
+		get { return unit != null ? I18NModule.@_ ("%0\n\nStatus:\nLevel %1\nAttack %2%\nEXP %3/%4", base.comment, unit.lv.ToString (), (checked ((int)(unit.atk * 1000)) / 10.0f).ToString (), unit.exp.ToString (), unit.maxExp.ToString ()) : base.comment; }
 	}
 	
 	/// <summary>
@@ -71,7 +71,7 @@ public class PuzzleUnitDetailOverlay : PuzzleUnitOverlay
 					1.5f, animated, 0.67f);
 			}
 		} else {
-			share.SetWidgetActive (false);
+			SetWidgetActive (share, false);
 			// Units listed in UnitMaster.canUnlockforce get no unlock button, only Close.
 			if (master.canUnlockforce) {
 				this.show (deploy = this.make<OverlayLightningCell> ()
@@ -177,7 +177,7 @@ public class PuzzleUnitDetailOverlay : PuzzleUnitOverlay
 						this.call_when_closed (delegate {
 							Player.UseLightning (request.cost);
 							Player.InitUnit (master.name);
-							MenuMonoBehaviour.PresentPuzzleOverlay<PuzzleNewUnitOverlay> (delegate(PuzzleNewUnitOverlay o) {
+							MenuMonoBehaviour.PresentPuzzleOverlay<PuzzleNewUnitOverlay> (delegate(OverlayBase o_) { PuzzleNewUnitOverlay o = (PuzzleNewUnitOverlay)o_;
 									return o.Master (master);
 								});
 							MenuMonoBehaviour.SendPlayLog (request.type.ToLower () + "/" + master.name);

@@ -57,7 +57,7 @@ public class PuzzleUnitOverlay : PuzzleOverlayBase
 		unit_comment_label.text = this.comment;
 		// Name and comment are read from master before this null check, so a null master fails
 		// there first.
-		unit_image_texture.mainTexture = master == null ? null : MenuMonoBehaviour.LoadCharacterTexture (master.name);
+		unit_image_texture.mainTexture = master == null ? null : MenuMonoBehaviour.LoadCharacterTexture (master.name) as Texture;
 		// Weapon levels are read per slot index; slots past the list's end, or with no list at
 		// all, count as level 0.
 		List ws = Player.weapons [master.name] as List;

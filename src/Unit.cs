@@ -186,3 +186,54 @@ public partial class Unit {
 		}
 	}
 }
+
+// The missing halves: one bonus per weapon (attack) or helm (level cap) grade the unit holds.
+public partial class Unit {
+	internal class GradeEnumerator : IEnumerator<int> {
+		protected IEnumerator counts;
+		protected int grade = -1;
+
+		public GradeEnumerator(object counts) {
+			this.counts = ((IEnumerable)counts).GetEnumerator();
+		}
+
+		public int Current {
+			get { return grade; }
+		}
+
+		object IEnumerator.Current {
+			get { return grade; }
+		}
+
+		// Skips the grades with a count of 0.
+		public bool MoveNext() {
+			while (counts.MoveNext()) {
+				grade++;
+				if (RuntimeServices.UnboxInt32(counts.Current) > 0) return true;
+			}
+			return false;
+		}
+
+		public void Reset() {
+			counts.Reset();
+			grade = -1;
+		}
+
+		public void Dispose() {
+		}
+	}
+
+	partial class AtkBonusSequence {
+		internal sealed class Enumerator : GradeEnumerator {
+			public Enumerator(Unit owner) : base(owner.weapons) {
+			}
+		}
+	}
+
+	partial class LevelCapBonusSequence {
+		internal sealed class Enumerator : GradeEnumerator {
+			public Enumerator(Unit owner) : base(owner.helms) {
+			}
+		}
+	}
+}

@@ -96,25 +96,25 @@ public class UnitLayer : GridLayer<UnitCell, Unit>
 	public void NotifyUnitReplaceBegan (bool selectable)
 	{
 		int i = -1;
-		foreach (UnitCell u in cells) {
+		foreach (GameObject u in cells) {
 			i++;
 			var cell = this.cell_at (i);
 			cell.NotifyUnitReplaceBegan (selectable);
-			cell.gameObject.AdjustDepth (500);
-			cell.gameObject.TweenY (0.6f + UnityEngine.Random.Range (0f, 0.3f), 91f).Delay (0.6f).EaseOutExpo ();
+			AdjustDepth (cell.gameObject, 500);
+			EaseOutExpo (Delay (TweenY (cell.gameObject, 0.6f + UnityEngine.Random.Range (0f, 0.3f), 91f), 0.6f));
 		}
 	}
 	
 	public void NotifyUnitReplaceEnd ()
 	{
 		int i = -1;
-		foreach (UnitCell u in cells) {
+		foreach (GameObject u in cells) {
 			i++;
 			var cell = this.cell_at (i);
 			cell.NotifyUnitReplaceEnd ();
 			// The depth is put back by -500 only when the return tween ends, so cells stay drawn
 			// on top while they move down.
-			cell.gameObject.TweenY (0.4f + UnityEngine.Random.Range (0f, 0.1f), 0).EaseInExpo ().AnimateAndThen (true, adjust_depth_closure (cell.gameObject));
+			AnimateAndThen (EaseInExpo (TweenY (cell.gameObject, 0.4f + UnityEngine.Random.Range (0f, 0.1f), 0)), true, adjust_depth_closure (cell.gameObject));
 		}
 	}
 	
@@ -124,7 +124,7 @@ public class UnitLayer : GridLayer<UnitCell, Unit>
 	public VoidCallback adjust_depth_closure (GameObject g)
 	{
 		return delegate {
-			g.AdjustDepth (-500);
+			AdjustDepth (g, -500);
 		};
 	}
 }

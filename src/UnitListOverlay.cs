@@ -76,3 +76,35 @@ public partial class UnitListOverlay : OverlayBase {
 		}
 	}
 }
+
+// The missing half: a UnitMaster for every master unit name.
+public partial class UnitListOverlay {
+	partial class UnitMasterEnumerable {
+		internal sealed class Enumerator : IEnumerator<UnitMaster> {
+			public System.Collections.IEnumerator names = GameEnv.masterUnits.Keys.GetEnumerator();
+			public UnitMaster current;
+
+			public UnitMaster Current {
+				get { return current; }
+			}
+
+			object System.Collections.IEnumerator.Current {
+				get { return current; }
+			}
+
+			public bool MoveNext() {
+				bool more = names.MoveNext();
+				current = more ? new UnitMaster((string)names.Current) : null;
+				return more;
+			}
+
+			public void Reset() {
+				names.Reset();
+				current = null;
+			}
+
+			public void Dispose() {
+			}
+		}
+	}
+}

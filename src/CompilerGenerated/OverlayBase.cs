@@ -38,8 +38,8 @@ public class OverlayBase : MenuMonoBehaviour
 	protected float scroll_velocity;
 	protected List<VoidCallback> close_callbacks = null;
 
-	public override void Initialize(){}
-	public override void Prepare(){}
+	public virtual void Initialize(){}
+	public virtual void Prepare(){}
 	
 	// Make cell
 	public T make<T>() where T: OverlayCell
@@ -476,7 +476,7 @@ public class OverlayBase : MenuMonoBehaviour
 		layout(animated);
 	}
 	
-	public void call_when_closed(ICallable f)
+	public void call_when_closed(VoidCallback f)
 	{
 		if (close_callbacks == null)
 			close_callbacks = new List<VoidCallback>();
@@ -484,7 +484,7 @@ public class OverlayBase : MenuMonoBehaviour
 	}
 	
 	// Delegate
-	public override void Close()
+	public virtual void Close()
 	{
 		// Close only asks; listeners decide, and Closed must be called to run the callbacks and
 		// the close handler.
@@ -543,7 +543,7 @@ public class OverlayBase : MenuMonoBehaviour
 	}
 	
 	// Update
-	public override void Update()
+	public virtual void Update()
 	{
 		if (use_scroll) {
 			if (!scrolling && scroll_velocity != 0) {
@@ -586,9 +586,9 @@ public class OverlayBase : MenuMonoBehaviour
 
 namespace CompilerGenerated {
 	[Serializable]
-	sealed class CallbackAdapter {
+	public sealed class CallbackAdapterFactory {
 		protected VoidCallback target;
-		public CallbackAdapter(VoidCallback from) {
+		public CallbackAdapterFactory(VoidCallback from) {
 			this.target = from;
 		}
 		public void Invoke() {
@@ -599,7 +599,7 @@ namespace CompilerGenerated {
 		/// Wraps a VoidCallback so it can be passed where NGUI expects an EventDelegate.Callback.
 		/// </summary>
 		public static EventDelegate.Callback Adapt(VoidCallback from) {
-			return new EventDelegate.Callback(new CallbackAdapter(from).Invoke);
+			return new EventDelegate.Callback(new CallbackAdapterFactory(from).Invoke);
 		}
 	}
 }

@@ -1,0 +1,3 @@
+public static class ApiVersion {
+	public static int version = 1;
+}

@@ -1,0 +1,3 @@
+namespace CompilerGenerated {
+	public delegate int ProductComparison(IAPProduct l, IAPProduct r);
+}

@@ -1,0 +1,3 @@
+namespace CompilerGenerated {
+	public delegate bool ProductFilter(Boo.Lang.Hash product);
+}

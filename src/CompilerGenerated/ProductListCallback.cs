@@ -1,0 +1,3 @@
+namespace CompilerGenerated {
+	public delegate void ProductListCallback(Boo.Lang.List<IAPProduct> products);
+}

@@ -1,0 +1,3 @@
+namespace CompilerGenerated {
+	public delegate void UnitClickCallback(int index, Unit unit);
+}

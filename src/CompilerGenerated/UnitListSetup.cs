@@ -1,0 +1,3 @@
+namespace CompilerGenerated {
+	public delegate float UnitListSetup(UnitListOverlay overlay);
+}

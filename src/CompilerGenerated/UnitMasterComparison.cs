@@ -1,0 +1,3 @@
+namespace CompilerGenerated {
+	public delegate int UnitMasterComparison(UnitMaster l, UnitMaster r);
+}

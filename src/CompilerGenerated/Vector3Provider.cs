@@ -1,0 +1,3 @@
+namespace CompilerGenerated {
+	public delegate UnityEngine.Vector3 Vector3Provider();
+}

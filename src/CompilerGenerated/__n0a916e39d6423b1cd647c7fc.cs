@@ -1,0 +1,3 @@
+namespace CompilerGenerated {
+	public delegate void __n0a916e39d6423b1cd647c7fc(int value);
+}

@@ -1,0 +1,3 @@
+namespace CompilerGenerated {
+	public delegate void ak(BaconTouch touch, BaconPlain plain);
+}

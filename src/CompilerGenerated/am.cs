@@ -1,0 +1,3 @@
+namespace CompilerGenerated {
+	public delegate void am(int value);
+}

@@ -1,0 +1,3 @@
+namespace CompilerGenerated {
+	public delegate void kk(ServerConnection.StatusCode status, Boo.Lang.Hash response);
+}

@@ -1,0 +1,3 @@
+namespace CompilerGenerated {
+	public delegate void kl(ServerConnection.StatusCode status);
+}

@@ -1,0 +1,4 @@
+// Stand-in for the FiveRocks analytics SDK namespace (src only imports it).
+namespace FiveRocks {
+	internal static class FiveRocksMarker {}
+}
