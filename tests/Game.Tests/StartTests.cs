@@ -1,0 +1,17 @@
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class StartTests {
+	[Fact]
+	public void StartShowsTheMenu() {
+		Harness.Boot();
+		string screen = Harness.Run("wait 1", "show");
+		Assert.Contains("StageNumber: \"The Beginning of Adventure\"", screen);
+		Assert.Contains("Monster <character_slime_large>", screen);
+		Assert.Contains("MonsterLife: \"10\"", screen);
+		Assert.Contains("HighScoreTitle: \"HIGH SCORE\"", screen);
+		Assert.Contains("Free_4 [mark_lightning_base]", screen);
+		Assert.Equal(3, Regex.Matches(screen, "Label: \"Empty\"").Count);
+	}
+}
