@@ -158,6 +158,7 @@ public class ExtraOverlay : OverlayBase {
 
 	public void se_click_handler() {
 		Player.isVoiceMute = !Player.isVoiceMute;
+		Player.Save();
 		update_sound_display();
 		// Plays after the toggle, so the tap is heard only when sound effects were just turned on.
 		SoundEffector.Play("menu_tap");
@@ -165,6 +166,7 @@ public class ExtraOverlay : OverlayBase {
 
 	public void bgm_click_handler() {
 		Player.isBgmMute = !Player.isBgmMute;
+		Player.Save();
 		update_sound_display();
 	}
 

@@ -27,6 +27,8 @@ public class OverlayLayer : MenuMonoBehaviour {
 			o = go.AddComponent<T>();
 		}
 		o.closeRequestedHandler = (OverlayBase x) => close(x, animated);
+		// No Update before Show (PuzzleUnitOverlay's portrait would settle at its prefab place).
+		o.enabled = false;
 		if (setup != null) {
 			setup(o);
 		}
@@ -38,6 +40,7 @@ public class OverlayLayer : MenuMonoBehaviour {
 	public IEnumerator start_overlay(OverlayBase o, bool animated, int depth) {
 		yield return null;
 		if (o != null) {
+			o.enabled = true;
 			o.Prepare();
 			show(o, animated);
 			AdjustDepth(o.gameObject, depth);

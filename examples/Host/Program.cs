@@ -29,7 +29,8 @@ public static class Program {
 		}
 		Application.scenes["AutoLogin"] = () => new GameObject("App").AddComponent<App>();
 		Application.LoadLevel("AutoLogin");
-		Engine.Step(FRAME);
+		// The scene loads at the end of the first frame; the menu starts on the next ones.
+		for (int i = 0; i < 3; i++) Engine.Step(FRAME);
 	}
 
 	public static void Run(string line) {
@@ -65,8 +66,13 @@ public static class Program {
 		Engine.Step(FRAME);
 	}
 
+	// A drag and a release go to the object pressed last, as NGUI sends them.
+	static GameObject pressed;
+
 	static void touch(string kind, string name, Vector2 delta) {
-		GameObject go = Find(name);
+		GameObject go = (kind == "drag" || kind == "release") && pressed ? pressed : Find(name);
+		if (kind == "press") pressed = go;
+		else if (kind == "release") pressed = null;
 		if (go == null) {
 			Console.WriteLine("nothing to touch named '" + name + "'");
 			return;
@@ -75,8 +81,8 @@ public static class Program {
 		if (!reached) Console.WriteLine("'" + name + "' takes no touch");
 	}
 
-	// The active object named X, or else the top-most object with a collider whose own or child
-	// label reads X.
+	// The active object named X, or else the top-most visible object with a collider whose own or
+	// child label reads X.
 	public static GameObject Find(string name) {
 		var all = new List<GameObject>();
 		foreach (GameObject root in Engine.roots) collect(root, all);
@@ -87,9 +93,10 @@ public static class Program {
 		int best_depth = int.MinValue;
 		foreach (GameObject go in all) {
 			Collider c = go.GetComponent<Collider>();
-			if (c == null || !c.enabled) continue;
+			if (c == null || !c.enabled || final_alpha(go) <= 0) continue;
 			foreach (UILabel label in go.GetComponentsInChildren<UILabel>()) {
-				if (label.text == null || label.text.Trim() != name) continue;
+				// A line break is written \n, as show prints it.
+				if (label.text == null || label.text.Trim().Replace("\n", "\\n") != name) continue;
 				UIWidget w = go.GetComponent<UIWidget>();
 				int depth = w != null ? w.depth : label.depth;
 				if (depth >= best_depth) {
@@ -107,10 +114,20 @@ public static class Program {
 		foreach (Transform child in go.transform) collect(child.gameObject, all);
 	}
 
+	// As in NGUI, a widget's alpha is multiplied by the alpha of the widgets above it.
+	static float final_alpha(GameObject go) {
+		float alpha = 1;
+		for (Transform t = go.transform; t != null; t = t.parent) {
+			UIWidget w = t.GetComponent<UIWidget>();
+			if (w != null) alpha *= w.alpha;
+		}
+		return alpha;
+	}
+
 	static void show(GameObject go, int indent) {
 		if (!go.activeInHierarchy) return;
 		UIWidget w = go.GetComponent<UIWidget>();
-		if (w != null && w.enabled && w.alpha > 0) {
+		if (w != null && w.enabled && final_alpha(go) > 0) {
 			var sb = new StringBuilder(new string(' ', indent * 2)).Append(go.name);
 			UILabel label = w as UILabel;
 			UISprite sprite = w as UISprite;

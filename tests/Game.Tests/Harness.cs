@@ -14,14 +14,12 @@ public static class Harness {
 		Reset();
 		prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
 		Program.Start(Concat(new[] { "--prefs", prefs }, args));
-		Frames(3);
 	}
 
 	// A second start on the same PlayerPrefs file, as a user's next run.
 	public static void Restart() {
 		Reset();
 		Program.Start(new[] { "--prefs", prefs });
-		Frames(3);
 	}
 
 	public static void Reset() {
