@@ -7,8 +7,11 @@ using UnityEngine;
 
 public static class Program {
 	const float FRAME = 1f / 30f;
+	// The host runs its frames in real time (an answer over the network takes real time); tests don't.
+	static bool realtime;
 
 	public static int Main(string[] args) {
+		realtime = true;
 		Start(args);
 		string line;
 		while ((line = Console.ReadLine()) != null) {
@@ -39,7 +42,10 @@ public static class Program {
 		switch (words[0]) {
 			case "wait":
 				int frames = rest.Length == 0 ? 1 : (int)Math.Round(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) / FRAME);
-				for (int i = 0; i < frames; i++) Engine.Step(FRAME);
+				for (int i = 0; i < frames; i++) {
+					Engine.Step(FRAME);
+					if (realtime) System.Threading.Thread.Sleep((int)(FRAME * 1000));
+				}
 				return;
 			case "show":
 				foreach (GameObject root in Engine.roots) show(root, 0);
