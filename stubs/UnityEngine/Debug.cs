@@ -6,7 +6,6 @@ namespace UnityEngine {
 		public static bool isDebugBuild;
 
 		public static void Log(object message) { Console.WriteLine("log: " + message); }
-		public static void LogWarning(object message) { Console.WriteLine("warning: " + message); }
 		public static void LogError(object message) { Console.WriteLine("error: " + message); }
 	}
 }

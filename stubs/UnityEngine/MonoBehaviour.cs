@@ -5,7 +5,6 @@ namespace UnityEngine {
 	public class MonoBehaviour : Behaviour {
 		public void Invoke(string methodName, float time) { Engine.invokes.Add((this, methodName, Time.time + time)); }
 		public void CancelInvoke() { Engine.invokes.RemoveAll(i => ReferenceEquals(i.mb, this)); }
-		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => ReferenceEquals(i.mb, this) && i.method == methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
@@ -15,7 +14,5 @@ namespace UnityEngine {
 			var e = m == null ? null : Engine.Run(this, m, args) as IEnumerator;
 			return e == null ? null : StartCoroutine(e);
 		}
-
-		public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => ReferenceEquals(c.owner, this)); }
 	}
 }

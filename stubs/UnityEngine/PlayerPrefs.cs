@@ -30,7 +30,6 @@ namespace UnityEngine {
 		public static void SetString(string key, string value) { Store[key] = value; Save(); }
 		public static void SetInt(string key, int value) { Store[key] = value; Save(); }
 		public static bool HasKey(string key) { return Store.ContainsKey(key); }
-		public static void DeleteKey(string key) { Store.Remove(key); Save(); }
 		public static void DeleteAll() { Store.Clear(); Save(); }
 		public static void Save() { if (path != null) File.WriteAllText(path, JsonSerializer.Serialize(Store)); }
 	}

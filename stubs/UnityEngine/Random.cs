@@ -3,8 +3,6 @@ namespace UnityEngine {
 	public static class Random {
 		static System.Random rng = new System.Random();
 
-		public static int seed { set { rng = new System.Random(value); } }
-
 		// Inclusive of both ends.
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 		// max exclusive.

@@ -15,7 +15,6 @@ namespace UnityEngine {
 		internal static void Clear() { cache.Clear(); }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
 		// A file matches when its relative name minus its last extension equals the path.
 		public static Object Load(string path, Type type) {
