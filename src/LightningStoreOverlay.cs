@@ -70,6 +70,8 @@ public class LightningStoreOverlay : OverlayBase {
 
 	public void product_list_received_error_handler(string s) {
 		MenuMonoBehaviour.PresentMessage(s);
+		products = new Boo.Lang.List<IAPProduct>();
+		Reload(true);
 	}
 
 	public void cell_click_handler(LightningStoreCell cell) {

@@ -95,8 +95,9 @@ public class ServerConnection : BaconMonoBehaviour
 		         new Boo.Lang.Hash(),
 		         (status, response) => {
 			if(status == ServerConnection.StatusCode.Ok) {
-				var master = new Boo.Lang.Hash(self_.parse_hash_with_key(response));
-				GameEnv.master = master["master"] as Boo.Lang.Hash;
+				var parsed = self_.parse_hash_with_key(response);
+				if(parsed == null) status = ServerConnection.StatusCode.HashCheckError;
+				else GameEnv.master = new Boo.Lang.Hash(parsed)["master"] as Boo.Lang.Hash;
 			}
 			callback(status);
 		});
@@ -110,8 +111,9 @@ public class ServerConnection : BaconMonoBehaviour
 		         new Boo.Lang.Hash(),
 		         (status, response) => {
 			if(status == ServerConnection.StatusCode.Ok) {
-				var master = new Boo.Lang.Hash(self_.parse_hash_with_key(response));
-				GameEnv.texts = master["texts"] as Boo.Lang.Hash;
+				var parsed = self_.parse_hash_with_key(response);
+				if(parsed == null) status = ServerConnection.StatusCode.HashCheckError;
+				else GameEnv.texts = new Boo.Lang.Hash(parsed)["texts"] as Boo.Lang.Hash;
 			}
 			callback(status);
 		});
@@ -232,7 +234,7 @@ public class ServerConnection : BaconMonoBehaviour
 			Utils.puts("header: " + Utils.Serialize(header));
 		}
 
-		WWW www = new WWW(url);
+		WWW www = new WWW(url, System.Text.Encoding.UTF8.GetBytes(request), header);
 		yield return www;
 
 		this.is_connecting = false;

@@ -420,13 +420,18 @@ public class OverlayBase : MenuMonoBehaviour
 			float y = go.transform.localPosition.y;
 			UITweener tween = Delay(EaseInCubic(TweenY(go, 0.2f, y - 1136)), 0.025f*t);
 			// Only the first visible cell's tween carries the cleanup; with the reverse stagger it
-			// starts last and finishes last. With no visible body cells, nothing destroys the
-			// cells or runs the callback.
+			// starts last and finishes last.
 			if (j == 0) {
 				AnimateAndThen(tween, animated, destroy_all_cells_and_then(cells, header_cells, footer_cells, callback));
 			} else {
 				Animate(tween, animated);
 			}
+		}
+		if (i == 0) {
+			// With no body cell on screen, the header or footer cell that starts last carries the cleanup.
+			OverlayCell last = header_cells.Count >= footer_cells.Count ? (header_cells.Count > 0 ? header_cells[header_cells.Count - 1] : null) : footer_cells[0];
+			if (last == null) destroy_all_cells_and_then(cells, header_cells, footer_cells, callback)();
+			else AnimateAndThen(last.GetComponent<TweenPosition>(), animated, destroy_all_cells_and_then(cells, header_cells, footer_cells, callback));
 		}
 	}
 

@@ -1,8 +1,10 @@
 // Stand-in for the game server: answers the daily reward on http://localhost:4866/ until killed.
 using System;
+using System.IO;
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.Json;
 
 class Program {
 	static void Main(string[] args) {
@@ -16,17 +18,27 @@ class Program {
 			string path = c.Request.Url.AbsolutePath;
 			int code = 404;
 			string body = "not found";
-			if (c.Request.HttpMethod == "GET" && path == "/api/reward.json") {
+			string request = new StreamReader(c.Request.InputStream).ReadToEnd();
+			if (c.Request.HttpMethod == "POST" && path == "/api/reward.json") {
 				code = 200;
-				body = reward(lightning);
+				body = has_api_params(request) ? reward(lightning) : "{\"api_version\":1,\"error_status_code\":\"ApiArgError\"}";
 			}
-			Console.WriteLine(c.Request.HttpMethod + " " + path + " " + code);
+			Console.WriteLine(c.Request.HttpMethod + " " + path + " " + request + " " + code);
 			byte[] bytes = Encoding.UTF8.GetBytes(body);
 			c.Response.StatusCode = code;
 			c.Response.ContentType = code == 200 ? "application/json; charset=utf-8" : "text/plain";
 			c.Response.OutputStream.Write(bytes, 0, bytes.Length);
 			c.Response.Close();
 		}
+	}
+
+	// The game posts {"api_params": "<its parameters as JSON>"}.
+	static bool has_api_params(string request) {
+		try {
+			using (JsonDocument d = JsonDocument.Parse(request)) {
+				return d.RootElement.ValueKind == JsonValueKind.Object && d.RootElement.TryGetProperty("api_params", out JsonElement p) && p.ValueKind == JsonValueKind.String;
+			}
+		} catch (JsonException) { return false; }
 	}
 
 	// The same key protocol as the game's ServerConnection.check_hash_key.

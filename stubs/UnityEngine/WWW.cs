@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.WWW (Unity 4 engine, which does not run here): a real HTTP GET on a background task.
+// Stand-in for UnityEngine.WWW (Unity 4 engine, which does not run here): a real HTTP request on a background task, a POST when it has data.
 using System;
+using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -13,11 +14,18 @@ namespace UnityEngine {
 		public string error { get; private set; }
 		public string text { get; private set; } = "";
 
-		public WWW(string url) {
+		public WWW(string url, byte[] postData, Dictionary<string, string> headers) {
 			this.url = url;
+			HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+			if (postData != null) request.Content = new ByteArrayContent(postData);
+			foreach (KeyValuePair<string, string> h in headers) {
+				if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value) && request.Content != null) {
+					request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
+				}
+			}
 			Task.Run(async () => {
 				try {
-					using (var r = await client.GetAsync(url)) {
+					using (var r = await client.SendAsync(request)) {
 						text = await r.Content.ReadAsStringAsync();
 						if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
 					}

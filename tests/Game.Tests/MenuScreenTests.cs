@@ -191,6 +191,9 @@ public class MenuScreenTests {
 		Harness.Run("wait 0.3");
 		Assert.True(closed);
 		Assert.Null(Overlay<ExtraOverlay>());
+		// Closed before its cells come on screen.
+		Assert.DoesNotContain("MUJO v", Harness.Run("click Settings", "click Close", "wait 1", "show"));
+		Assert.Null(Overlay<ExtraOverlay>());
 	}
 
 	[Fact]
