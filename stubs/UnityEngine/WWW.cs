@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW (Unity 4 engine, which does not run here): a real HTTP request on a background task, a POST when it has data.
+// Stand-in for UnityEngine.WWW (Unity 4 engine, which does not run here): a real HTTP POST on a background task (the game always sends data).
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -16,12 +16,10 @@ namespace UnityEngine {
 
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers) {
 			this.url = url;
-			HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
-			if (postData != null) request.Content = new ByteArrayContent(postData);
+			HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url);
+			request.Content = new ByteArrayContent(postData);
 			foreach (KeyValuePair<string, string> h in headers) {
-				if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value) && request.Content != null) {
-					request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
-				}
+				if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value)) request.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
 			}
 			Task.Run(async () => {
 				try {
